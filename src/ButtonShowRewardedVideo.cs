@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+using AppAdvisory.Ads;
+
+public class ButtonShowRewardedVideo : ButtonBase {
+
+	void Start () {
+		SetText ("Show Rewarded Video");
+	}
+
+	public override void OnClicked ()
+	{
+		// The callback only logs the result it is given. Nothing else happens on success.
+		AdsManager.instance.ShowRewardedVideo (obj => {
+			
+            print("rewarded video success ? ===> " + obj);
+
+        });
+	}
+}
