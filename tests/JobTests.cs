@@ -50,4 +50,18 @@ public class JobTests
         Assert.Equal(1, PlayerPrefs.GetInt("V3L"));
         Assert.Equal(1, PlayerPrefs.GetInt("V0L"));
     }
+
+    [Fact]
+    public void Job5_BackShowsTheBackPanelAndHidesTheCurrentOneAfterATenthOfASecond()
+    {
+        Click("Selection", "OnClickNext");
+        Wait(0.3f);
+        Click("Levels", "OnClickBack");
+        Assert.True(Find("BlackScreen").activeSelf);
+        Assert.True(Find("Selection").activeSelf);
+        Wait(0.05f);
+        Assert.True(Find("Levels").activeSelf);
+        Wait(0.1f);
+        Assert.False(Find("Levels").activeSelf);
+    }
 }
