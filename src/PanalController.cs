@@ -79,7 +79,7 @@ public class PanalController : MonoBehaviour
 
     public void OnClickRatesUs()
     {
-        Application.OpenURL("https://play.google.com/store/apps/developer?id=Example+Studio");
+        Application.OpenURL("market://details?id=com.example.citycoachbussimulatorusa");
     }
 
 
