@@ -44,7 +44,9 @@ public static class MenuScene
         Make("Bus").AddComponent<VehicalController>();
         Make("Checkpoint", "mission").AddComponent<Collider>();
         Make("FinishLine", "Finish").AddComponent<Collider>();
-        Make("Pickup").AddComponent<rotateitem>();
+        var pickup = Make("Pickup");
+        pickup.AddComponent<Collider>();
+        pickup.AddComponent<rotateitem>();
         var button = Make("RewardedVideoButton");
         button.AddComponent<Text>();
         button.AddComponent<ButtonShowRewardedVideo>();
