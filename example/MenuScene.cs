@@ -7,6 +7,14 @@ using UnityEngine.UI;
 
 public static class MenuScene
 {
+    public const float Frame = 1 / 60f;
+
+    /// <summary>Runs frames of 1/60 s for so many seconds.</summary>
+    public static void Wait(float seconds)
+    {
+        for (var i = 0; i < Math.Round(seconds / Frame); i++) Engine.RunFrame(Frame);
+    }
+
     public static GameObject Find(string name) => Engine.Objects.FirstOrDefault(o => o.name == name);
 
     public static void Load()

@@ -4,9 +4,8 @@ using System;
 using System.Globalization;
 using UnityEngine;
 
-const float frame = 1 / 60f;
 MenuScene.Load();
-Engine.RunFrame(frame);
+Engine.RunFrame(MenuScene.Frame);
 Console.WriteLine(MenuScene.Screen());
 string line;
 while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
@@ -14,9 +13,7 @@ while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
     var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
     if (words.Length == 0) continue;
     if (words[0] == "wait" && words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds))
-    {
-        for (var i = 0; i < Math.Round(seconds / frame); i++) Engine.RunFrame(frame);
-    }
+        MenuScene.Wait(seconds);
     else
     {
         GameObject target = MenuScene.Find(words[0]), argument = words.Length > 2 ? MenuScene.Find(words[2]) : null;
@@ -27,7 +24,7 @@ while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
             try { target.SendMessage(words[1], argument); }
             catch (Exception e) { Console.WriteLine($"{e.GetType().Name} in {line}: {e.Message}"); }
         }
-        Engine.RunFrame(frame);
+        Engine.RunFrame(MenuScene.Frame);
     }
     Console.WriteLine(MenuScene.Screen());
 }

@@ -50,7 +50,6 @@ namespace UnityEngine
             if (typeof(Transform).IsAssignableFrom(typeof(T))) components.RemoveAll(c => c is Transform);
             var component = new T { gameObject = this };
             components.Add(component);
-            if (activeSelf) (component as MonoBehaviour)?.Message("OnEnable");
             return component;
         }
 

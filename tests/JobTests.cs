@@ -11,7 +11,7 @@ using Xunit;
 /// <summary>The jobs of ../shared/JOBS.md, through the menu scene as the start loads it.</summary>
 public class JobTests
 {
-    const float Frame = 1 / 60f;
+    const float Frame = MenuScene.Frame;
 
     /// <summary>Each test is a first launch on a fresh save: the scene loaded and its first frame run.</summary>
     public JobTests()
@@ -28,10 +28,7 @@ public class JobTests
 
     static void Click(string name, string method, string argument = null) => Find(name).SendMessage(method, argument == null ? null : Find(argument));
 
-    static void Wait(float seconds)
-    {
-        for (var i = 0; i < Math.Round(seconds / Frame); i++) Engine.RunFrame(Frame);
-    }
+    static void Wait(float seconds) => MenuScene.Wait(seconds);
 
     static bool Shown(string name) => Find(name).activeSelf;
 
