@@ -38,7 +38,7 @@ public class PanalController : MonoBehaviour
     public void OnClickNext()
     {
         BlackScreen.SetActive(true);
-        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 255, 0.25f);
+        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 1, 0.25f);
         Next.SetActive(true);
         // Current is hidden 0.1 s after Next is enabled, so no frame shows neither panel.
         Invoke("DisableCurrent", 0.1f);
@@ -53,7 +53,7 @@ public class PanalController : MonoBehaviour
     public void OnClickBack()
     {
         BlackScreen.SetActive(true);
-        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 255, 0.25f);
+        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 1, 0.25f);
         Back.SetActive(true);
         Invoke("DisableCurrent", 0.1f);
     }

@@ -111,7 +111,7 @@ public class VehicalSelection : MonoBehaviour
         // Current is hidden at once, unlike PanalController, which waits 0.1 s.
         Current.SetActive(false);
         BlackScreen.SetActive(true);
-        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 255, 0.25f);
+        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 1, 0.25f);
         Next.SetActive(true);
 
     }
@@ -121,7 +121,7 @@ public class VehicalSelection : MonoBehaviour
     public void OnClickBack()
     {
         Current.SetActive(false);
-        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 255, 0.25f);
+        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 1, 0.25f);
         Back.SetActive(true);
 
 
@@ -135,7 +135,7 @@ public class VehicalSelection : MonoBehaviour
         Current.SetActive(false);
         Next.SetActive(false);
         BlackScreen.SetActive(true);
-        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 255, 0.25f);
+        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 1, 0.25f);
         Back.SetActive(true);
 
 
