@@ -84,12 +84,12 @@ public class JobTests
         Click("Selection", "OnClickNext");
         Wait(0.3f);
         Click("Levels", "OnClickBack");
-        Assert.True(Find("BlackScreen").activeSelf);
-        Assert.True(Find("Selection").activeSelf);
+        Assert.True(Shown("BlackScreen"));
+        Assert.True(Shown("Selection"));
         Wait(0.05f);
-        Assert.True(Find("Levels").activeSelf);
+        Assert.True(Shown("Levels"));
         Wait(0.1f);
-        Assert.False(Find("Levels").activeSelf);
+        Assert.False(Shown("Levels"));
     }
 
     [Fact]
