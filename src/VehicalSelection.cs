@@ -32,7 +32,7 @@ public class VehicalSelection : MonoBehaviour
     /// <summary>
     /// Unlock key of the shown bus, e.g. bus 3 gives "V3L". 1 means unlocked and 0 means locked.
     /// </summary>
-    string ss = "";
+    string unlockKey = "";
     bool Greater, lesser, Inc, Dec;
     void OnEnable()
     {
@@ -160,8 +160,8 @@ public class VehicalSelection : MonoBehaviour
             Busues[BusNumber].SetActive(false);
             BusNumber--;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            unlockKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(unlockKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -183,8 +183,8 @@ public class VehicalSelection : MonoBehaviour
             Busues[BusNumber].SetActive(false);
             BusNumber--;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            unlockKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(unlockKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -206,8 +206,8 @@ public class VehicalSelection : MonoBehaviour
             Busues[BusNumber].SetActive(false);
             BusNumber--;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            unlockKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(unlockKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -229,8 +229,8 @@ public class VehicalSelection : MonoBehaviour
             Busues[BusNumber].SetActive(false);
             BusNumber--;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            unlockKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(unlockKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -252,8 +252,8 @@ public class VehicalSelection : MonoBehaviour
             Busues[BusNumber].SetActive(false);
             BusNumber--;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            unlockKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(unlockKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -275,8 +275,8 @@ public class VehicalSelection : MonoBehaviour
             Busues[BusNumber].SetActive(false);
             BusNumber--;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            unlockKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(unlockKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -298,8 +298,8 @@ public class VehicalSelection : MonoBehaviour
             Busues[BusNumber].SetActive(false);
             BusNumber--;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            unlockKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(unlockKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -327,8 +327,8 @@ public class VehicalSelection : MonoBehaviour
             Busues[BusNumber].SetActive(false);
             BusNumber++;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            unlockKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(unlockKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -349,8 +349,8 @@ public class VehicalSelection : MonoBehaviour
             Busues[BusNumber].SetActive(false);
             BusNumber++;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            unlockKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(unlockKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -369,8 +369,8 @@ public class VehicalSelection : MonoBehaviour
             Busues[BusNumber].SetActive(false);
             BusNumber++;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            unlockKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(unlockKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -389,8 +389,8 @@ public class VehicalSelection : MonoBehaviour
             Busues[BusNumber].SetActive(false);
             BusNumber++;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            unlockKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(unlockKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -411,8 +411,8 @@ public class VehicalSelection : MonoBehaviour
             Busues[BusNumber].SetActive(false);
             BusNumber++;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            unlockKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(unlockKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -432,10 +432,10 @@ public class VehicalSelection : MonoBehaviour
             Busues[BusNumber].SetActive(false);
             BusNumber++;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
+            unlockKey = "V" + BusNumber + "L";
 
 
-            if (PlayerPrefs.GetInt(ss) == 0)
+            if (PlayerPrefs.GetInt(unlockKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -457,10 +457,10 @@ public class VehicalSelection : MonoBehaviour
             Busues[BusNumber].SetActive(false);
             BusNumber++;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
+            unlockKey = "V" + BusNumber + "L";
 
 
-            if (PlayerPrefs.GetInt(ss) == 0)
+            if (PlayerPrefs.GetInt(unlockKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -477,8 +477,8 @@ public class VehicalSelection : MonoBehaviour
 
         else if (BusNumber == 7)
         {
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            unlockKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(unlockKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
