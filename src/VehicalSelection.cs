@@ -516,8 +516,7 @@ public class VehicalSelection : MonoBehaviour
             // scene.
             MainUtill.PlayBuySound = true;
             
-                string a = "V" + BusNumber + "L";
-                PlayerPrefs.SetInt(a, 1);
+            PlayerPrefs.SetInt("V" + BusNumber + "L", 1);
 
             userCoin.text = playercoins.ToString();
             Lock.SetActive(false);
