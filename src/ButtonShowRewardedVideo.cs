@@ -11,9 +11,9 @@ public class ButtonShowRewardedVideo : ButtonBase {
 	public override void OnClicked ()
 	{
 		// The callback only logs the result it is given. Nothing else happens on success.
-		AdsManager.instance.ShowRewardedVideo (obj => {
+		AdsManager.instance.ShowRewardedVideo (success => {
 			
-            print("rewarded video success ? ===> " + obj);
+            print("rewarded video success ? ===> " + success);
 
         });
 	}
