@@ -52,6 +52,18 @@ public class JobTests
         return printed.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
     }
 
+    /// <summary>The click shows the black screen and the panel at once, and hides the clicked one a tenth of a second later.</summary>
+    static void AssertSwitches(string panel, string method, string shownPanel)
+    {
+        Click(panel, method);
+        Assert.True(Shown("BlackScreen"));
+        Assert.True(Shown(shownPanel));
+        Wait(0.05f);
+        Assert.True(Shown(panel));
+        Wait(0.1f);
+        Assert.False(Shown(panel));
+    }
+
     static void OpenPicker()
     {
         Click("Menu", "OnClickNext");
@@ -83,13 +95,7 @@ public class JobTests
     {
         Click("Selection", "OnClickNext");
         Wait(0.3f);
-        Click("Levels", "OnClickBack");
-        Assert.True(Shown("BlackScreen"));
-        Assert.True(Shown("Selection"));
-        Wait(0.05f);
-        Assert.True(Shown("Levels"));
-        Wait(0.1f);
-        Assert.False(Shown("Levels"));
+        AssertSwitches("Levels", "OnClickBack", "Selection");
     }
 
     [Fact]
@@ -152,13 +158,7 @@ public class JobTests
         Assert.False(Shown("BlackScreen"));
         Assert.Equal(0, blackScreen.color.a);
 
-        Click("Menu", "OnClickNext");
-        Assert.True(Shown("BlackScreen"));
-        Assert.True(Shown("Selection"));
-        Wait(0.05f);
-        Assert.True(Shown("Menu"));
-        Wait(0.1f);
-        Assert.False(Shown("Menu"));
+        AssertSwitches("Menu", "OnClickNext", "Selection");
 
         Click("Menu", "OnSetting");
         Assert.True(Shown("Setting"));
